@@ -1,0 +1,6 @@
+namespace Dravaro.VideoMaster
+{
+	public class DownloadTask
+	{
+	}
+}
