@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 
@@ -46,16 +47,15 @@ namespace Dravaro.VideoMaster
             if (m.Success)
             {
                 var t = m.Groups["t"].Value;
-                // Clock values go to TimeSpan.Parse. Plain seconds such as "12.34" are split on
-                // '.', giving 12 s and 34 ms, and a value with no '.' throws at split[1].
+                // Clock values go to TimeSpan.Parse. Plain seconds such as "12.34" or "12" are
+                // read as seconds with their fraction, whatever the culture.
                 if (t.Contains(":"))
                 {
                     result = TimeSpan.Parse(t);
                 }
                 else
                 {
-                    string[] split = t.Split('.');
-                    result = new TimeSpan(0, 0, 0, int.Parse(split[0]), int.Parse(split[1]));
+                    result = TimeSpan.FromSeconds(double.Parse(t, CultureInfo.InvariantCulture));
                 }
             }
 

@@ -22,6 +22,13 @@ namespace Dravaro.VideoMaster.Tests
         }
 
         [Fact]
+        public void GetTime_ReadsPlainSeconds()
+        {
+            Assert.Equal(TimeSpan.FromMilliseconds(12340), FFmpegHelper.GetTime("frame=  250 fps= 25 q=5.0 size=  1024kB time=12.34 bitrate= 680.0kbits/s"));
+            Assert.Equal(TimeSpan.FromSeconds(12), FFmpegHelper.GetTime("frame=  250 fps= 25 q=5.0 size=  1024kB time=12 bitrate= 680.0kbits/s"));
+        }
+
+        [Fact]
         public void HasFinished_OnlyOnClosingTotals()
         {
             Assert.True(FFmpegHelper.HasFinished("video:1024kB audio:256kB subtitle:0kB other streams:0kB global headers:0kB muxing overhead: 0.5%"));
