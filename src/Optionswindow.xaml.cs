@@ -42,6 +42,8 @@ namespace Dravaro.VideoMaster
 
         private void btnOK_Click(object sender, RoutedEventArgs e)
         {
+            // The formats page keeps its edits in its own list until it saves them.
+            this.videoFormats.SaveFormats();
             this.DialogResult = true;
         }
 

@@ -57,5 +57,29 @@ namespace Dravaro.VideoMaster.Properties {
                 this["EncodeTargetFormats"] = value;
             }
         }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("1")]
+        public int SimultaneousDownloads {
+            get {
+                return ((int)(this["SimultaneousDownloads"]));
+            }
+            set {
+                this["SimultaneousDownloads"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("1")]
+        public int SimultaneousEncodes {
+            get {
+                return ((int)(this["SimultaneousEncodes"]));
+            }
+            set {
+                this["SimultaneousEncodes"] = value;
+            }
+        }
     }
 }
