@@ -127,8 +127,12 @@ namespace Dravaro.VideoMaster.Controls.Options
 		{
 			// Clear the current default before marking the selection, so that only one format is
 			// flagged.
-			var oFormat = formats.GetDefault();
-			oFormat.IsDefault = false;
+			// A list saved by VideoFormatsWindow after deleting its default has none to clear.
+			if (formats.Any(f => f.IsDefault))
+			{
+				var oFormat = formats.GetDefault();
+				oFormat.IsDefault = false;
+			}
 
 			var oSelectedFormat = (EncodeTargetFormat)lbFormats.SelectedItem;
 			oSelectedFormat.IsDefault = true;
