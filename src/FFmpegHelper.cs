@@ -48,14 +48,15 @@ namespace Dravaro.VideoMaster
             {
                 var t = m.Groups["t"].Value;
                 // Clock values go to TimeSpan.Parse. Plain seconds such as "12.34" or "12" are
-                // read as seconds with their fraction, whatever the culture.
+                // read as seconds with their fraction, whatever the culture. An unknown value
+                // such as "N/A" gives null.
                 if (t.Contains(":"))
                 {
                     result = TimeSpan.Parse(t);
                 }
-                else
+                else if (double.TryParse(t, NumberStyles.Float, CultureInfo.InvariantCulture, out double seconds))
                 {
-                    result = TimeSpan.FromSeconds(double.Parse(t, CultureInfo.InvariantCulture));
+                    result = TimeSpan.FromSeconds(seconds);
                 }
             }
 

@@ -29,6 +29,13 @@ namespace Dravaro.VideoMaster.Tests
         }
 
         [Fact]
+        public void UnknownValue_GivesNull()
+        {
+            Assert.Null(FFmpegHelper.GetDuration("  Duration: N/A, start: 0.000000, bitrate: N/A"));
+            Assert.Null(FFmpegHelper.GetTime("frame=    0 fps=0.0 q=0.0 size=       0kB time=N/A bitrate=N/A"));
+        }
+
+        [Fact]
         public void HasFinished_OnlyOnClosingTotals()
         {
             Assert.True(FFmpegHelper.HasFinished("video:1024kB audio:256kB subtitle:0kB other streams:0kB global headers:0kB muxing overhead: 0.5%"));
