@@ -51,13 +51,13 @@ namespace Dravaro.VideoMaster
         {
             // The folder text boxes bind one way to Settings, so they show the new path without
             // writing it back.
-            Settings.Default.DownloadsPath = GetPath(Dravaro.VideoMaster.Properties.Settings.Default.DownloadsPath);
+            Settings.Default.DownloadsPath = GetPath(Settings.Default.DownloadsPath);
 
         }
 
         private void btnEncodeLocation_Click(object sender, RoutedEventArgs e)
         {
-            Settings.Default.EncodesPath = GetPath(Dravaro.VideoMaster.Properties.Settings.Default.EncodesPath);
+            Settings.Default.EncodesPath = GetPath(Settings.Default.EncodesPath);
         }
 
         private string GetPath(string startupLocation)
