@@ -62,7 +62,7 @@ namespace Dravaro.VideoMaster
             this.lbFormats.SelectedIndex = 0;
         }
 
-        private void gridTartgetFormat_Error(object sender, ValidationErrorEventArgs e)
+        private void gridTargetFormat_Error(object sender, ValidationErrorEventArgs e)
         {
             if (e.Action == ValidationErrorEventAction.Added)
             {

@@ -77,7 +77,7 @@ namespace Dravaro.VideoMaster.Controls.Options
 		/// </summary>
 		/// <param name="sender"></param>
 		/// <param name="e"></param>
-		private void gridTartgetFormat_Error(object sender, ValidationErrorEventArgs e)
+		private void gridTargetFormat_Error(object sender, ValidationErrorEventArgs e)
 		{
 			// If the target format isn't valid, notify user
 			if (e.Action == ValidationErrorEventAction.Added)
