@@ -27,14 +27,14 @@ namespace Dravaro.VideoMaster.Controls
                 new FrameworkPropertyMetadata(
                    string.Empty,
                    FrameworkPropertyMetadataOptions.BindsTwoWayByDefault,
-                   new PropertyChangedCallback(OnTextPropertyChanged),
-                   new CoerceValueCallback(CoerceText),
+                   new PropertyChangedCallback(OnOptionsPropertyChanged),
+                   new CoerceValueCallback(CoerceOptions),
                    true,
                    UpdateSourceTrigger.PropertyChanged)
                    );
         }
 
-        private static void OnTextPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        private static void OnOptionsPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
 
             VideoQuality videoQuality = (VideoQuality)d;
@@ -53,7 +53,7 @@ namespace Dravaro.VideoMaster.Controls
 
         }
 
-        private static object CoerceText(DependencyObject d, object value)
+        private static object CoerceOptions(DependencyObject d, object value)
         {
 
             // Coerces null to an empty string, so Options reads back as empty, never null.
@@ -84,8 +84,7 @@ namespace Dravaro.VideoMaster.Controls
         {
             get
             {
-                string options = (string)GetValue(OptionsProperty);
-                return options;
+                return (string)GetValue(OptionsProperty);
             }
             set
             {
@@ -147,9 +146,8 @@ namespace Dravaro.VideoMaster.Controls
 
             if (string.IsNullOrEmpty(Options))
                 options = string.Empty;
-            double value = e.NewValue;
             // The slider snaps to whole ticks from 1 to 31, so the cast to int drops nothing.
-            Options = GetOptions(Options, (int)value);
+            Options = GetOptions(Options, (int)e.NewValue);
 
             
         }
