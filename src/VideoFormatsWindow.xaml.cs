@@ -178,16 +178,16 @@ namespace Dravaro.VideoMaster
                 this.lbFormats.ScrollIntoView(this.lbFormats.SelectedItem);
             }
 
-            MemoryStream stuff = new MemoryStream();
-            XmlSerializer xml;
+            MemoryStream stream = new MemoryStream();
+            XmlSerializer serializer;
             // The settings value is the whole list as XML text, re-read from the start of the
             // stream after serializing; nothing reaches disk until Save.
-            using (stuff)
+            using (stream)
             {
-                xml = new XmlSerializer(this.formats.GetType());
-                xml.Serialize(stuff, this.formats);
-                stuff.Seek(0, SeekOrigin.Begin);
-                StreamReader sr = new StreamReader(stuff);
+                serializer = new XmlSerializer(this.formats.GetType());
+                serializer.Serialize(stream, this.formats);
+                stream.Seek(0, SeekOrigin.Begin);
+                StreamReader sr = new StreamReader(stream);
                 Properties.Settings.Default.EncodeTargetFormats = sr.ReadToEnd();
                 Properties.Settings.Default.Save();
             }
@@ -237,8 +237,7 @@ namespace Dravaro.VideoMaster
         {
             // Throws InvalidOperationException when no item is flagged default; callers check with
             // Any first.
-            EncodeTargetFormat format = this.Items.Where<EncodeTargetFormat>(f => f.IsDefault).First<EncodeTargetFormat>();
-            return format;
+            return this.Items.Where<EncodeTargetFormat>(f => f.IsDefault).First<EncodeTargetFormat>();
         }
     }
 }

@@ -15,8 +15,7 @@ namespace Dravaro.VideoMaster.Converters
 		{
 			// Every percent sign is stripped, so "42%" becomes 42. Text such as "42.5%" throws
 			// FormatException.
-			int out_value = Int32.Parse(value.ToString().Replace("%", string.Empty));
-			return out_value;
+			return Int32.Parse(value.ToString().Replace("%", string.Empty));
 		}
 	}
 }

@@ -220,9 +220,7 @@ namespace Dravaro.VideoMaster.Controls.Options
 				tryCount++;
 			}
 
-			string newFormatName = string.Format("New Format {0}", tryCount);
-
-			return newFormatName;
+			return string.Format("New Format {0}", tryCount);
 		}
 
 		/// <summary>
